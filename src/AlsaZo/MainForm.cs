@@ -637,6 +637,7 @@ namespace AlsaZo
                 && !canceled
                 && !String.IsNullOrEmpty(fileName))
             { }
+            this.DatabaseUpdateControlEnabled();
 
             // The done message also appears when there was nothing to download.
             if (!canceled)
@@ -1068,7 +1069,7 @@ namespace AlsaZo
                 }
                 else if (form.ResultValue != null)
                 {
-                    ExportDatabaseExceptionError error = (ExportDatabaseExceptionError)form.ResultValue;
+                    ImportDatabaseExceptionError error = (ImportDatabaseExceptionError)form.ResultValue;
                     string message = String.Empty;
                     // On DiskFull the partly written file is also removed, so no truncated
                     // database stays on the drive.
@@ -1195,7 +1196,7 @@ namespace AlsaZo
                 {
                     code = ExceptionErrorCode.DiskFull;
                 }
-                ExportDatabaseExceptionError result = new ExportDatabaseExceptionError(ex, code);
+                ImportDatabaseExceptionError result = new ImportDatabaseExceptionError(ex, code);
                 e.Result = result;
             }
             finally
