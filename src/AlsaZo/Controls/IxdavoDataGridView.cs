@@ -35,6 +35,8 @@ namespace AlsaZo.Controls
         public void AddUpdateInfo(string updaterId, string title, DbUpdateState state, string version, long fileSize, DateTime published, string url, string md5)
         {
             DataGridViewRow row = this.Rows[this.Rows.Add()];
+            // A row of its own style, so that its colour is its own (Mono's rows share the template's).
+            row.DefaultCellStyle = new DataGridViewCellStyle(row.DefaultCellStyle);
             row.Cells["UPDATER_ID"].Value = updaterId;
             row.Cells["FILE_NAME"].Value = title;
             row.Cells["UPDATE_STATE"].Value = state;
