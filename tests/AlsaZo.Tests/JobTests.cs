@@ -191,18 +191,35 @@ namespace AlsaZo.Tests
             }
         }
 
-        [Fact]
-        public void StartDownload_FetchesEachPendingPackage()
+        /// <summary>
+        /// Runs a job on a master of version 1.0.0 once the update check has listed the feed,
+        /// with the packages given as downloaded already in the update folder.
+        /// </summary>
+        private static void AfterUpdateCheck(string[][] feed, string[][] downloaded, Action<MainForm> job)
         {
             using (new Aside(CommonFolderPath.GetAppBaseFolder()))
             using (UpdateServer server = new UpdateServer())
-            using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK)))
             {
                 WriteMaster("1.0.0");
-                server.Publish(Package("1.0.1", "1.1.0"), Package("1.0.0", "1.0.1"));
+                server.Publish(feed);
+                PutInUpdateFolder(downloaded);
                 using (MainForm form = new MainForm())
                 {
                     Private.Call(form, "ConfirmUpdaterEventHandler", form, EventArgs.Empty, false);
+                    job(form);
+                }
+            }
+        }
+
+        private static readonly string[][] TwoPackages = { Package("1.0.1", "1.1.0"), Package("1.0.0", "1.0.1") };
+
+        [Fact]
+        public void StartDownload_FetchesEachPendingPackage()
+        {
+            using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK)))
+            {
+                AfterUpdateCheck(TwoPackages, new string[0][], form =>
+                {
                     Private.Call(form, "fileMenu_StartDownload_Click", form, EventArgs.Empty);
 
                     Assert.Equal("The download is complete.", dialogs.Messages.Single());
@@ -210,45 +227,35 @@ namespace AlsaZo.Tests
                     Assert.Equal(Data.Package("1.0.0", "1.0.1"), File.ReadAllText(Path.Combine(UpdateFolder, "LASSO_1.0.1.UPD")));
                     Assert.Equal(new[] { DbUpdateState.Downloaded, DbUpdateState.Downloaded }, States(form));
                     Assert.True(Private.Field<Button>(form, "buttonUpdateDatabase").Enabled);
-                }
+                });
             }
         }
 
         [Fact]
         public void StartDownload_DeletesAPackageWhoseMd5DoesNotMatch()
         {
-            using (new Aside(CommonFolderPath.GetAppBaseFolder()))
-            using (UpdateServer server = new UpdateServer())
             using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK)))
             {
-                WriteMaster("1.0.0");
-                server.Publish(new[] { "LASSO_1.0.1.UPD", "1.0.1", Data.Package("1.0.0", "1.0.1"), new string('0', 32) });
-                using (MainForm form = new MainForm())
+                string[] package = { "LASSO_1.0.1.UPD", "1.0.1", Data.Package("1.0.0", "1.0.1"), new string('0', 32) };
+                AfterUpdateCheck(new[] { package }, new string[0][], form =>
                 {
-                    Private.Call(form, "ConfirmUpdaterEventHandler", form, EventArgs.Empty, false);
                     Private.Call(form, "fileMenu_StartDownload_Click", form, EventArgs.Empty);
 
                     Assert.Contains("E010", dialogs.Messages.Single());
                     Assert.False(File.Exists(Path.Combine(UpdateFolder, "LASSO_1.0.1.UPD")));
                     Assert.Equal(new[] { DbUpdateState.NotYet }, States(form));
-                }
+                });
             }
         }
 
         [Fact]
         public void UpdateDatabase_AppliesThePendingPackagesThenGoesOnToTheExport()
         {
-            using (new Aside(CommonFolderPath.GetAppBaseFolder()))
-            using (UpdateServer server = new UpdateServer())
             using (Dialogs dialogs = new Dialogs(Dialogs.On<SelectOneOrMultiForm>(f => Dialogs.Answer(f, DialogResult.OK)),
                 Dialogs.Reply(DialogResult.OK), Dialogs.Reply(DialogResult.OK)))
             {
-                WriteMaster("1.0.0");
-                server.Publish(Package("1.0.1", "1.1.0"), Package("1.0.0", "1.0.1"));
-                PutInUpdateFolder(Package("1.0.1", "1.1.0"), Package("1.0.0", "1.0.1"));
-                using (MainForm form = new MainForm())
+                AfterUpdateCheck(TwoPackages, TwoPackages, form =>
                 {
-                    Private.Call(form, "ConfirmUpdaterEventHandler", form, EventArgs.Empty, false);
                     Private.Call(form, "fileMenu_UpdateDatabase_Click", form, EventArgs.Empty);
 
                     Assert.Equal("All updates were applied. The database is now version 1.1.0.", dialogs.Messages[0]);
@@ -257,81 +264,63 @@ namespace AlsaZo.Tests
                     Assert.Equal("1.1.0", form.GetMasterDbVersion());
                     Assert.StartsWith("LASSODB 1.1.0\n", File.ReadAllText(CommonFolderPath.GetMasterDbFilePath()));
                     Assert.Equal(new[] { DbUpdateState.Completed, DbUpdateState.Completed }, States(form));
-                }
+                });
             }
         }
 
         [Fact]
         public void UpdateDatabase_OneAtATimeAsksBeforeTheNext()
         {
-            using (new Aside(CommonFolderPath.GetAppBaseFolder()))
-            using (UpdateServer server = new UpdateServer())
-            using (Dialogs dialogs = new Dialogs(
-                Dialogs.On<SelectOneOrMultiForm>(f =>
-                {
-                    Private.Field<RadioButton>(f, "radioButtonOne").Checked = true;
-                    Dialogs.Answer(f, DialogResult.OK);
-                }),
-                Dialogs.Reply(DialogResult.No), Dialogs.Reply(DialogResult.OK)))
+            Func<Form, bool> oneAtATime = Dialogs.On<SelectOneOrMultiForm>(f =>
             {
-                WriteMaster("1.0.0");
-                server.Publish(Package("1.0.1", "1.1.0"), Package("1.0.0", "1.0.1"));
-                PutInUpdateFolder(Package("1.0.1", "1.1.0"), Package("1.0.0", "1.0.1"));
-                using (MainForm form = new MainForm())
+                Private.Field<RadioButton>(f, "radioButtonOne").Checked = true;
+                Dialogs.Answer(f, DialogResult.OK);
+            });
+            using (Dialogs dialogs = new Dialogs(oneAtATime, Dialogs.Reply(DialogResult.No), Dialogs.Reply(DialogResult.OK)))
+            {
+                AfterUpdateCheck(TwoPackages, TwoPackages, form =>
                 {
-                    Private.Call(form, "ConfirmUpdaterEventHandler", form, EventArgs.Empty, false);
                     Private.Call(form, "fileMenu_UpdateDatabase_Click", form, EventArgs.Empty);
 
                     Assert.Contains("The database is now version 1.0.1.", dialogs.Messages[0]);
                     Assert.Contains("E006", dialogs.Messages[1]);
                     Assert.Equal(new[] { DbUpdateState.Downloaded, DbUpdateState.Completed }, States(form));
-                }
+                });
             }
         }
 
         [Fact]
         public void UpdateDatabase_ReportsAPackageForAnotherVersionAndKeepsTheMaster()
         {
-            using (new Aside(CommonFolderPath.GetAppBaseFolder()))
-            using (UpdateServer server = new UpdateServer())
             using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK)))
             {
-                WriteMaster("1.0.0");
-                string[] package = { "LASSO_1.0.1.UPD", "1.0.1", Data.Package("1.0.5", "1.0.1") };
-                server.Publish(package);
-                PutInUpdateFolder(package);
-                using (MainForm form = new MainForm())
+                string[][] package = { new[] { "LASSO_1.0.1.UPD", "1.0.1", Data.Package("1.0.5", "1.0.1") } };
+                AfterUpdateCheck(package, package, form =>
                 {
-                    Private.Call(form, "ConfirmUpdaterEventHandler", form, EventArgs.Empty, false);
                     Private.Call(form, "fileMenu_UpdateDatabase_Click", form, EventArgs.Empty);
 
                     Assert.Equal("The update failed. The database was left as it was.", dialogs.Messages.Single());
                     Assert.Equal(Data.Master("1.0.0"), File.ReadAllText(CommonFolderPath.GetMasterDbFilePath()));
                     Assert.Equal(new[] { DbUpdateState.Downloaded }, States(form));
-                }
+                });
             }
         }
 
         [Fact]
         public void UpdateDatabase_CancelLeavesTheMaster()
         {
-            using (new Aside(CommonFolderPath.GetAppBaseFolder()))
-            using (UpdateServer server = new UpdateServer())
             using (Dialogs dialogs = new Dialogs(Dialogs.On<BackgrondWorkerProgressForm>(f => Private.Call(f, "buttonCancel_Click", f, EventArgs.Empty))))
             {
-                WriteMaster("1.0.0");
-                server.Publish(Package("1.0.0", "1.0.1"));
-                PutInUpdateFolder(Package("1.0.0", "1.0.1"));
-                using (MainForm form = new MainForm())
+                string[][] package = { Package("1.0.0", "1.0.1") };
+                AfterUpdateCheck(package, package, form =>
                 {
-                    Private.Call(form, "ConfirmUpdaterEventHandler", form, EventArgs.Empty, false);
                     Private.Call(form, "fileMenu_UpdateDatabase_Click", form, EventArgs.Empty);
 
                     Assert.True(dialogs.Done);
                     Assert.Empty(dialogs.Messages);
                     Assert.Equal(Data.Master("1.0.0"), File.ReadAllText(CommonFolderPath.GetMasterDbFilePath()));
                     Assert.Equal(new[] { DbUpdateState.Downloaded }, States(form));
-                }
+                });
             }
         }
 
