@@ -345,6 +345,7 @@ namespace AlsaZo.Tests
                 Assert.Equal(DialogResult.OK, progress.ShowDialog());
                 Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(dest));
             }
+            Directory.Delete(folder, true);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using LassoEmbedded;
@@ -8,10 +9,15 @@ namespace AlsaZo.Tests
     /// <summary>
     /// The master database through LassoDBObject and the engine.
     /// </summary>
-    public class LassoEngineTests
+    public class LassoEngineTests : IDisposable
     {
         private readonly string _folder = Data.TempFolder();
         private readonly LassoDBObject _lasso = new LassoDBObject();
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
 
         private string Write(string name, string content)
         {

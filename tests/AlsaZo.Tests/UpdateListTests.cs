@@ -49,6 +49,7 @@ namespace AlsaZo.Tests
             Assert.False(reader.LoadXml(bad));
             Assert.False(reader.LoadXml(Path.Combine(folder, "none.xml")));
             Assert.Equal(2, reader.Items.Count);
+            Directory.Delete(folder, true);
         }
 
         [Theory]
@@ -70,7 +71,7 @@ namespace AlsaZo.Tests
         [Fact]
         public void GetUpdateFilePath_KeepsNamesInsideTheUpdateFolder()
         {
-            string folder = Path.Combine(Data.TempFolder(), "upd");
+            string folder = Path.Combine(Path.GetTempPath(), "upd");
 
             Assert.Equal(Path.Combine(folder, "LASSO_1.0.1.UPD"), Private.Call(typeof(MainForm), "GetUpdateFilePath", folder, "LASSO_1.0.1.UPD"));
             Assert.Null(Private.Call(typeof(MainForm), "GetUpdateFilePath", folder, "../x.UPD"));
