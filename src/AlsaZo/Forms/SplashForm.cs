@@ -21,7 +21,7 @@ namespace AlsaZo.Forms
         public SplashForm(string betaVersion)
         {
             InitializeComponent();
-            this.labelProductName.Text = Application.ProductName;
+            this.labelProductName.Text = AssemblyInfoAccessor.ProductName;
             this.labelVersion.Text = String.Format("Version {0}{1}", AssemblyInfoAccessor.Version, betaVersion);
         }
 
