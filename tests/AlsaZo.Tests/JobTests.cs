@@ -166,7 +166,9 @@ namespace AlsaZo.Tests
 
                     Assert.Equal("The update check is complete.", dialogs.Messages.Single());
                     Assert.Equal(new[] { DbUpdateState.NotYet, DbUpdateState.Downloaded, DbUpdateState.Completed }, States(form));
-                    Assert.Equal(new[] { Color.Red, Color.Red, Color.Empty }, List(form).Rows.Cast<DataGridViewRow>().Select(r => r.DefaultCellStyle.ForeColor));
+                    // The colour each row is drawn in, and drawn in when selected.
+                    Assert.Equal(new[] { Tuple.Create(Color.Red, Color.Red), Tuple.Create(Color.Red, Color.Red), Tuple.Create(Color.Empty, SystemColors.ControlText) },
+                                 List(form).Rows.Cast<DataGridViewRow>().Select(r => Tuple.Create(r.DefaultCellStyle.ForeColor, r.InheritedStyle.SelectionForeColor)));
                     Assert.Equal(Data.Package("1.0.2", "1.1.0").Length, List(form).GetToTalDownloadSize());
                     Assert.False(File.Exists(CommonFolderPath.GetLocalRssFilePath()));
                 }

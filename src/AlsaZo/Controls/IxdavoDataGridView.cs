@@ -53,6 +53,7 @@ namespace AlsaZo.Controls
         public void SetRowTextColor(int index, Color color)
         {
             this.Rows[index].DefaultCellStyle.ForeColor = color;
+            this.Rows[index].DefaultCellStyle.SelectionForeColor = color;
         }
 
         /// <summary>
@@ -68,6 +69,7 @@ namespace AlsaZo.Controls
                     if (state == DbUpdateState.Completed)
                     {
                         row.DefaultCellStyle.ForeColor = Color.Empty;
+                        row.DefaultCellStyle.SelectionForeColor = this.RowTemplate.DefaultCellStyle.SelectionForeColor;
                     }
                 }
             }
