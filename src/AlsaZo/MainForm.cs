@@ -438,10 +438,14 @@ namespace AlsaZo
         {
             bool enabled = false;
 
-            // Any row counts, whatever its state, while a row whose name leaves the update folder
-            // is ignored.
+            // A Completed row, or a row whose name leaves the update folder, is ignored.
             foreach (DataGridViewRow row in updaterList.Rows)
             {
+                if ((DbUpdateState)row.Cells["UPDATE_STATE"].Value == DbUpdateState.Completed)
+                {
+                    continue;
+                }
+
                 // もしファイルが存在しなければ更新可能
                 string fileName = GetUpdateFilePath(CommonFolderPath.GetUpdateFileFolder(), row.Cells["FILE_NAME"].Value.ToString());
                 if (fileName == null)
@@ -874,9 +878,10 @@ namespace AlsaZo
                     else
                     {
                         // ResultValue holds the LASSO_RESULT the worker stored when DbUpdate did
-                        // not return LASSO_OK. A plain cancel shows no error.
+                        // not return LASSO_OK, and is null when the worker threw. A plain cancel
+                        // shows no error.
                         if (result != DialogResult.Cancel
-                            && (LASSO_RESULT)form.ResultValue == LASSO_RESULT.LASSO_ERROR)
+                            && (form.ResultValue == null || (LASSO_RESULT)form.ResultValue == LASSO_RESULT.LASSO_ERROR))
                         {
                             MessageBox.Show(Resources.String_Message_UpdateFailed, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
@@ -1397,14 +1402,15 @@ namespace AlsaZo
                         MessageBox.Show(message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                         // コピー先ファイルのロールバックを行う
-                        if (File.Exists(targetPath))
+                        // The copy is written to targetPath + ".tmp", so the master there stays.
+                        if (File.Exists(targetPath + ".tmp"))
                         {
-                            File.Delete(targetPath);
+                            File.Delete(targetPath + ".tmp");
                         }
                     }
 
                     // After a failure or cancel, the info boxes are refreshed and the list is
-                    // emptied, because its states were computed against the previous master.
+                    // emptied.
                     this.UpdateMasterDbInfomation();
                     updaterList.Clear();
                 }
@@ -1425,9 +1431,11 @@ namespace AlsaZo
 
             DatabaseCopyFilePathInfo pathInfo = (DatabaseCopyFilePathInfo)e.Argument;
 
-            // A read-only destination would make FileMode.Create fail, so the attribute is cleared
-            // first.
+            // A read-only destination could not be replaced, so the attribute is cleared first.
             CommonFolderPath.RemoveReadOnlyFileAttribute(pathInfo.DestPath);
+            // The copy is written beside the destination and replaces it only once whole, so a
+            // cancel or a failure leaves the master that is there.
+            string copyPath = pathInfo.DestPath + ".tmp";
 
             // コピー
             int readCount = 524288; // 512kバイト
@@ -1450,7 +1458,7 @@ namespace AlsaZo
                     byte[] readData = new byte[readCount];
                     int read = 0;
 
-                    using (FileStream dest = new FileStream(pathInfo.DestPath, FileMode.Create, FileAccess.Write))
+                    using (FileStream dest = new FileStream(copyPath, FileMode.Create, FileAccess.Write))
                     {
                         int sleepCount = 0;
                         string remainTime = String.Empty;
@@ -1495,6 +1503,11 @@ namespace AlsaZo
                     }
                     readData = null;
                 }
+                if (!e.Cancel)
+                {
+                    File.Delete(pathInfo.DestPath);
+                    File.Move(copyPath, pathInfo.DestPath);
+                }
                 #endregion
             }
             catch (Exception ex)
@@ -1512,9 +1525,9 @@ namespace AlsaZo
             }
 
             // キャンセル処理された場合は、コピー先のファイルを削除する
-            if (e.Cancel && File.Exists(pathInfo.DestPath))
+            if (e.Cancel && File.Exists(copyPath))
             {
-                File.Delete(pathInfo.DestPath);
+                File.Delete(copyPath);
             }
         }
         #endregion

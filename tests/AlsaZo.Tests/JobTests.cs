@@ -151,6 +151,25 @@ namespace AlsaZo.Tests
         }
 
         [Fact]
+        public void Import_FromADriveTakenOutKeepsTheMaster()
+        {
+            Func<Form, bool> takeOutTheDriveThenYes = form => { File.Delete("/NORDEVEX/MASTER.DB"); return Dialogs.Reply(DialogResult.Yes)(form); };
+            using (new Aside(CommonFolderPath.GetAppBaseFolder()))
+            using (new Aside("/NORDEVEX"))
+            using (Dialogs dialogs = new Dialogs(SelectRootDrive(), takeOutTheDriveThenYes, Dialogs.Reply(DialogResult.OK)))
+            using (MainForm form = new MainForm())
+            {
+                WriteMaster("1.0.0");
+                File.WriteAllText("/NORDEVEX/MASTER.DB", Data.Master("1.0.0"));
+
+                Private.Call(form, "ImportMasterDatabaseEventHandler", form, EventArgs.Empty);
+
+                Assert.Contains("/NORDEVEX/MASTER.DB", dialogs.Messages[1]);
+                Assert.Equal(Data.Master("1.0.0"), File.ReadAllText(CommonFolderPath.GetMasterDbFilePath()));
+            }
+        }
+
+        [Fact]
         public void ConfirmUpdate_ListsTheFeedAgainstTheMastersVersion()
         {
             using (new Aside(CommonFolderPath.GetAppBaseFolder()))
@@ -348,6 +367,21 @@ namespace AlsaZo.Tests
                 Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(dest));
             }
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ProgressForm_EndsWithAbortWhenItsWorkThrows()
+        {
+            using (BackgrondWorkerProgressForm progress = new BackgrondWorkerProgressForm("Update", "Updating",
+                BackgrondWorkerProgressForm.ProgressFormButton.Cancel, BackgrondWorkerProgressForm.ProgressFormDefaultButton.None))
+            // A form still open once its work has ended is closed, so that the test ends.
+            using (Dialogs dialogs = new Dialogs(f => !Private.Field<BackgroundWorker>(f, "backgroundWorker").IsBusy && Dialogs.Answer(f, DialogResult.Cancel)))
+            {
+                progress.SetBackgroundWorkerMethod((sender, e) => { throw new IOException("The file is in use."); }, null);
+
+                Assert.Equal(DialogResult.Abort, progress.ShowDialog());
+                Assert.Null(progress.ResultValue);
+            }
         }
     }
 }

@@ -6,8 +6,8 @@ namespace AlsaZo.Forms
 {
     /// <summary>
     /// Runs one DoWork job on a BackgroundWorker as soon as the form is shown, then closes itself.
-    /// The result is Cancel when the work was cancelled, Abort when DoWork left a non-null Result
-    /// (kept in ResultValue), and OK otherwise.
+    /// The result is Cancel when the work was cancelled, Abort when DoWork threw or left a non-null
+    /// Result (kept in ResultValue), and OK otherwise.
     /// </summary>
     public class BackgrondWorkerProgressForm : Form
     {
@@ -465,6 +465,12 @@ namespace AlsaZo.Forms
             if (e.Cancelled)
             {
                 this.DialogResult = DialogResult.Cancel;
+            }
+            else if (e.Error != null)
+            {
+                // Reading e.Result would throw the work's exception again, so the dialog ends with
+                // Abort and no ResultValue.
+                this.DialogResult = DialogResult.Abort;
             }
             else if (e.Result != null)
             {

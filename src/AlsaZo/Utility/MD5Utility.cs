@@ -20,7 +20,7 @@ namespace AlsaZo.Utility
             byte[] md5Bytes = null;
 			if (File.Exists(fileName))
 			{
-				MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+				using(MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
 				using(FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
 				{
 					md5Bytes = md5.ComputeHash(stream);
