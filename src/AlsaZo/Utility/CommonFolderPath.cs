@@ -44,7 +44,7 @@ namespace AlsaZo.Utility
         private const string EXPORT_FOLDER_NAME = "NORDEVEX";
 
         /// <summary>
-        /// Rss.terファイルのURL
+        /// Rss.xmlファイルのURL
         /// </summary>
         private static string _rssUrl = string.Empty;
 
@@ -145,9 +145,9 @@ namespace AlsaZo.Utility
         }
 
         /// <summary>
-        /// Rss.terファイルのURLをセットします
+        /// Rss.xmlファイルのURLをセットします
         /// </summary>
-        /// <param name="url">Rss.terファイルのURL</param>
+        /// <param name="url">Rss.xmlファイルのURL</param>
         public static void SetRssFileInfo(string url)
         {
             // Process-wide static state; the last caller to set it wins for all later reads.
