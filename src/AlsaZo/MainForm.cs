@@ -1201,8 +1201,7 @@ namespace AlsaZo
                 {
                     code = ExceptionErrorCode.DiskFull;
                 }
-                ImportDatabaseExceptionError result = new ImportDatabaseExceptionError(ex, code);
-                e.Result = result;
+                e.Result = new ImportDatabaseExceptionError(ex, code);
             }
             finally
             {
@@ -1218,8 +1217,7 @@ namespace AlsaZo
         private DialogResult ConfirmCancel()
         {
             // Button2 is the default, so pressing Enter keeps the copy running.
-            DialogResult result = MessageBox.Show(Resources.String_Message_CancelExportIsitTrue, ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
-            return result;
+            return MessageBox.Show(Resources.String_Message_CancelExportIsitTrue, ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
         }
 
         private void AbortCancel()
@@ -1520,8 +1518,7 @@ namespace AlsaZo
                 {
                     code = ExceptionErrorCode.DiskFull;
                 }
-                ImportDatabaseExceptionError result = new ImportDatabaseExceptionError(ex, code);
-                e.Result = result;
+                e.Result = new ImportDatabaseExceptionError(ex, code);
             }
 
             // キャンセル処理された場合は、コピー先のファイルを削除する
@@ -1537,8 +1534,7 @@ namespace AlsaZo
             // The result truncates toward zero: 1,572,864 of 3,145,728 bytes gives 50, and 999 of
             // 1000 gives 99. Callers only reach this after reading at least one chunk, so max is
             // above zero there.
-            int rate = (int)(((double)now / (double)max) * 100);
-            return rate;
+            return (int)(((double)now / max) * 100);
         }
         #endregion
     }

@@ -34,12 +34,8 @@ namespace AlsaZo.Controls
         /// </summary>
         public int AddItem(Image icon, string driveLetter, string volumeName)
         {
-            int index = -1;
-
             DriveItemData data = new DriveItemData(icon, volumeName, driveLetter);
-            index = Items.Add(data);
-
-            return index;
+            return Items.Add(data);
         }
 
         protected override void OnDrawItem(DrawItemEventArgs e)

@@ -56,8 +56,7 @@ namespace AlsaZo.Utility
         {
             // CommonApplicationData is shared by all users of the PC, so every account sees one
             // master database and one update folder.
-            var basePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), APP_BASE_FOLDER_NAME);
-            return basePath;
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), APP_BASE_FOLDER_NAME);
         }
 
         /// <summary>
@@ -68,8 +67,7 @@ namespace AlsaZo.Utility
         {
             // Every other local path is derived from the base folder, so changing the base moves
             // the master database, the updates and the local feed together.
-            var path = Path.Combine(GetAppBaseFolder(), MASTER_DB_FOLDER_NAME);
-            return path;
+            return Path.Combine(GetAppBaseFolder(), MASTER_DB_FOLDER_NAME);
         }
 
         /// <summary>
@@ -78,8 +76,7 @@ namespace AlsaZo.Utility
         /// <returns>フォルダパス</returns>
         public static string GetUpdateFileFolder()
         {
-            var path = Path.Combine(GetAppBaseFolder(), UPDATE_FILE_FOLDER_NAME);
-            return path;
+            return Path.Combine(GetAppBaseFolder(), UPDATE_FILE_FOLDER_NAME);
         }
 
         /// <summary>
@@ -90,8 +87,7 @@ namespace AlsaZo.Utility
         {
             // For example, this yields "<CommonApplicationData>\\Zalnodor
             // Corporation\\NordevexLassoDbUpdateSoftware\\MASTER_DB\\MASTER.DB".
-            var path = Path.Combine(GetMasterDbFolder(), MASTER_DB_FILE_NAME);
-            return path;
+            return Path.Combine(GetMasterDbFolder(), MASTER_DB_FILE_NAME);
         }
 
         /// <summary>
@@ -104,8 +100,7 @@ namespace AlsaZo.Utility
             // The drive letter must carry its trailing separator: "E:\\" gives
             // "E:\\NORDEVEX\\MASTER.DB", while a bare "E:" makes Path.Combine produce the
             // drive-relative "E:NORDEVEX\\MASTER.DB".
-            var path = Path.Combine(driveLetter, MASTER_DATABASE_FILE_NAME_IN_CDROM);
-            return path;
+            return Path.Combine(driveLetter, MASTER_DATABASE_FILE_NAME_IN_CDROM);
         }
 
         /// <summary>
@@ -118,8 +113,7 @@ namespace AlsaZo.Utility
             // This must name the same folder as the directory part of
             // MASTER_DATABASE_FILE_NAME_IN_CDROM, or the exported file would land outside the
             // folder this returns.
-            var path = Path.Combine(driveLetter, EXPORT_FOLDER_NAME);
-            return path;
+            return Path.Combine(driveLetter, EXPORT_FOLDER_NAME);
         }
 
         /// <summary>
@@ -130,8 +124,7 @@ namespace AlsaZo.Utility
         {
             // The local feed sits directly in the base folder, not in the master or update
             // subfolder.
-            var path = Path.Combine(GetAppBaseFolder(), RSS_FILE_NAME);
-            return path;
+            return Path.Combine(GetAppBaseFolder(), RSS_FILE_NAME);
         }
 
         /// <summary>

@@ -38,8 +38,7 @@ namespace AlsaZo.Utility
 		{
 			// Gives lowercase hex with no separators: bytes AB 01 become "ab01", and a 16-byte
 			// hash becomes 32 characters.
-			String md5Hex = BitConverter.ToString(md5Bytes).ToLower().Replace("-", "");
-			return md5Hex;
+			return BitConverter.ToString(md5Bytes).ToLower().Replace("-", "");
 		}
 
 		/// <summary>
