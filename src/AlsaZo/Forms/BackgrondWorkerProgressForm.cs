@@ -310,7 +310,7 @@ namespace AlsaZo.Forms
             // Each call adds another handler. Calling it twice runs both handlers on the same
             // worker, one after the other. Call it before the form is shown, because OnShown
             // starts the worker with this param as e.Argument.
-            this.backgroundWorker.DoWork += doWorkMethod.Invoke;
+            this.backgroundWorker.DoWork += doWorkMethod;
             _backgroundWorkerParam = param;
         }
 
