@@ -1271,7 +1271,7 @@ namespace AlsaZo
                 if (drive.IsReady)
                 {
                     // The master is expected at NORDEVEX\MASTER.DB under the drive's root.
-                    targetDbPath = Path.Combine(driveInfo.DriveLetter, "NORDEVEX\\MASTER.DB");
+                    targetDbPath = Path.Combine(driveInfo.DriveLetter, CommonFolderPath.MASTER_DATABASE_FILE_NAME_IN_CDROM);
 
                     if (File.Exists(targetDbPath))
                     {
@@ -1361,7 +1361,7 @@ namespace AlsaZo
                 }
 
                 // 移行先のパスは新規作成する
-                string targetPath = System.IO.Path.Combine(CommonFolderPath.GetMasterDbFolder(), "MASTER.DB");
+                string targetPath = System.IO.Path.Combine(CommonFolderPath.GetMasterDbFolder(), CommonFolderPath.MASTER_DB_FILE_NAME);
                 DatabaseCopyFilePathInfo pathInfo = new DatabaseCopyFilePathInfo(targetDbPath, targetPath);
 
                 // 更新ファイルのコピー
