@@ -967,7 +967,7 @@ namespace AlsaZo
 
             // コピー先の確認
             RemvableDriveInfo targetInfo = null;
-            bool isDiskAvailable = true;
+            bool isDiskUnavailable = true;
 
             // The loop repeats until the chosen drive is ready and has a supported file system.
             // Retry reopens the selector, and Cancel in any dialog ends the export without
@@ -1023,11 +1023,11 @@ namespace AlsaZo
                     else
                     {
                         // 正常にループ終了
-                        isDiskAvailable = false;
+                        isDiskUnavailable = false;
                     }
                 }
 
-            } while (isDiskAvailable);
+            } while (isDiskUnavailable);
 
 
             string sourcePath = CommonFolderPath.GetMasterDbFilePath();
@@ -1246,7 +1246,7 @@ namespace AlsaZo
 
             // This loop flag stays true until a MASTER.DB with a readable version is found on the
             // chosen drive.
-            bool isUpdaterAvailable = true;
+            bool isMasterDbNotFound = true;
 
             do
             {
@@ -1305,10 +1305,10 @@ namespace AlsaZo
                 }
                 else
                 {
-                    isUpdaterAvailable = false;
+                    isMasterDbNotFound = false;
                 }
 
-            } while (isUpdaterAvailable);
+            } while (isMasterDbNotFound);
 
 
             // もしResult.MASTER_DBを見つけて、かつDBのバージョン情報が取得可能ならば、バージョン情報
