@@ -29,9 +29,8 @@ namespace AlsaZo
         /// <summary>
         /// EXPORT DBの返却する例外取得
         /// </summary>
-        public Exception ExceptionMessage
+        public Exception Exception
         {
-            // Despite the name this returns the Exception object itself, not its message text.
             get
             {
                 return _exception;

@@ -1092,7 +1092,7 @@ namespace AlsaZo
                     else
                     {
                         // そのまま表示する
-                        message = error.ExceptionMessage.Message;
+                        message = error.Exception.Message;
                     }
                     MessageBox.Show(message, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -1395,7 +1395,7 @@ namespace AlsaZo
                         }
                         else
                         {
-                            message = error.ExceptionMessage.Message;
+                            message = error.Exception.Message;
                         }
                         MessageBox.Show(message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
