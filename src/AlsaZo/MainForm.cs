@@ -670,19 +670,19 @@ namespace AlsaZo
             int rowCount = updaterList.Rows.Count;
             if (rowCount > 0)
             {
-                DataGridViewRow result;
+                DataGridViewRow row;
 
                 // Rows are scanned from last to first. Only NotYet or Downloaded rows are
                 // candidates; Completed rows and rows whose name leaves the update folder are
                 // passed over.
                 for (int index = rowCount - 1; index >= 0; index--)
                 {
-                    result = updaterList.Rows[index];
-                    switch ((DbUpdateState)result.Cells["UPDATE_STATE"].Value)
+                    row = updaterList.Rows[index];
+                    switch ((DbUpdateState)row.Cells["UPDATE_STATE"].Value)
                     {
                         case DbUpdateState.NotYet:
                         case DbUpdateState.Downloaded:
-                            string updateFilePath = GetUpdateFilePath(downloadFolder, result.Cells["FILE_NAME"].Value.ToString());
+                            string updateFilePath = GetUpdateFilePath(downloadFolder, row.Cells["FILE_NAME"].Value.ToString());
                             if (updateFilePath == null)
                             {
                                 // This break only leaves the switch; the for loop goes on to the
@@ -692,10 +692,10 @@ namespace AlsaZo
                             // These outputs are filled for every candidate row visited. When
                             // onlyDownload passes a row over, they keep that row's values until a
                             // later candidate replaces them.
-                            updaterId = result.Cells["UPDATER_ID"].Value.ToString();
+                            updaterId = row.Cells["UPDATER_ID"].Value.ToString();
                             fileName = updateFilePath;
-                            fileUrl = result.Cells["URL"].Value.ToString();
-                            md5 = result.Cells["MD5"].Value.ToString();
+                            fileUrl = row.Cells["URL"].Value.ToString();
+                            md5 = row.Cells["MD5"].Value.ToString();
 
                             if (!File.Exists(fileName))
                             {
