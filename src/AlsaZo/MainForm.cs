@@ -1361,7 +1361,7 @@ namespace AlsaZo
                 }
 
                 // 移行先のパスは新規作成する
-                string targetPath = System.IO.Path.Combine(CommonFolderPath.GetMasterDbFolder(), CommonFolderPath.MASTER_DB_FILE_NAME);
+                string targetPath = CommonFolderPath.GetMasterDbFilePath();
                 DatabaseCopyFilePathInfo pathInfo = new DatabaseCopyFilePathInfo(targetDbPath, targetPath);
 
                 // 更新ファイルのコピー
